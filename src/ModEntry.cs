@@ -52,7 +52,7 @@ namespace OneSiloStorage
                 this.hay = Game1.getFarm().piecesOfHay;
                 if (Game1.getFarm().buildings.Any((b => b.buildingType.Value == "Silo")))
                 {
-                    HUDMessage message1 = new HUDMessage($"Silo Hay : {Game1.getFarm().piecesOfHay} / 48000", (string)null);
+                    HUDMessage message1 = new HUDMessage($"Silo Hay : {Game1.getFarm().piecesOfHay} / {Utility.numSilos() * 240}", (string)null);
                     StardewValley.Game1.addHUDMessage(message1);
                 }
                 else if (Game1.player.hasItemInInventory(178, 1, 0))

@@ -23,7 +23,6 @@ namespace Tests
             Game1.uniqueIDForThisGame = 7;
         }
 
-        // Loads the mod with this config, plays these lines, returns what the start printed.
         private string[] Run(string config, params string[] lines)
         {
             new HarmonyLib.Harmony("tests").UnpatchAll("com.examplemodder.OneSiloStorage");
@@ -49,8 +48,8 @@ namespace Tests
         public void MorningMessageTellsWhereHayIs()
         {
             Game1.farm.piecesOfHay = 9;
-            var lines = this.Run("{}", "day", "tool Scythe", "warp", "grass 3 1", "cut 3 1", "day", "silo", "day").Where(l => !l.StartsWith("silo "));
-            Assert.Equal(new[] { "You don't have a Silo", "Hay", "Inventory Hay: 1", "Silo Hay : 9 / 48000" }, lines);
+            var lines = this.Run("{}", "day", "tool Scythe", "warp", "grass 3 1", "cut 3 1", "day", "silo", "silo", "day").Where(l => !l.StartsWith("silo "));
+            Assert.Equal(new[] { "You don't have a Silo", "Hay", "Inventory Hay: 1", "Silo Hay : 9 / 96000" }, lines);
         }
 
         [Fact]
