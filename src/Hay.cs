@@ -12,19 +12,19 @@ namespace OneSiloStorage
         public static bool AddHayToInventory(int which)
         {
             var name = StardewValley.Game1.objectInformation[which].Split('/')[0];
-            bool added = (Game1.player.addItemToInventory(new Object(which, 1)) == null ? true : false);
+            bool added = Game1.player.addItemToInventory(new Object(which, 1)) == null;
             if (added)
             {
                 StardewValley.Game1.addHUDMessage(
-                        (HUDMessage)(new HUDMessage(name, 1, true, Color.LightGoldenrodYellow, new Object(which, 1))));
+                        new HUDMessage(name, 1, true, Color.LightGoldenrodYellow, new Object(which, 1)));
             }
             return added;
         }
         public static void DropOnGround(Vector2 tileLocation, int which)
         {
             // Takes tile coordinates, not pixels.
-            StardewValley.Game1.createObjectDebris(which, (int)(double)tileLocation.X,
-                (int)(double)tileLocation.Y, -1, 0, 1f, (GameLocation)null);
+            StardewValley.Game1.createObjectDebris(which, (int)tileLocation.X,
+                (int)tileLocation.Y, -1, 0, 1f, null);
         }
     }
 }
