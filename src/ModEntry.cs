@@ -29,13 +29,12 @@ namespace OneSiloStorage
             }
             // GetMethod finds it by name among public methods only, so numSilos must stay public
             // static.
-            var prefix = new Harmony.HarmonyMethod(this.GetType().GetMethod(nameof(numSilos)));
+            var postfix = new Harmony.HarmonyMethod(this.GetType().GetMethod(nameof(numSilos)));
             var target = typeof(Utility).GetMethod("numSilos");
-            var p = typeof(Harmony.HarmonyInstance);
-            var create = p.GetMethod("Create");
-            var createResult = create.Invoke(null, new object[] { "com.examplemodder.OneSiloStorage" });
+            var harmonyType = typeof(Harmony.HarmonyInstance);
+            var harmony = harmonyType.GetMethod("Create").Invoke(null, new object[] { "com.examplemodder.OneSiloStorage" });
             // Patch takes original, prefix, postfix, transpiler, so numSilos runs as a postfix.
-            p.GetMethod("Patch").Invoke(createResult, new object[] { target, null, prefix, null });
+            harmonyType.GetMethod("Patch").Invoke(harmony, new object[] { target, null, postfix, null });
         }
 
         /// <summary>
@@ -93,8 +92,8 @@ namespace OneSiloStorage
                             .NextDouble() >= 0.5) continue;
                         // Needs a melee weapon with "Scythe" in its name or with index 47.
                         if (!(Game1.player.CurrentTool is MeleeWeapon)
-                                || !((Item)Game1.player.CurrentTool).Name.Contains("Scythe") 
-                                && ((Item)Game1.player.CurrentTool).ParentSheetIndex != 47) continue;
+                                || !Game1.player.CurrentTool.Name.Contains("Scythe") 
+                                && Game1.player.CurrentTool.ParentSheetIndex != 47) continue;
 
                         // tryToAddHay returns what did not fit; 0 means the silo took it.
                         if (StardewValley.Game1.getFarm().tryToAddHay(1) == 0) continue;
